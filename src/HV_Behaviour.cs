@@ -1,0 +1,9 @@
+using UnityEngine;
+
+public class HV_Behaviour : MonoBehaviour
+{
+    public virtual void HVUpdate()
+    {
+        
+    }
+}

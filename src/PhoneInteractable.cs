@@ -1,0 +1,19 @@
+using UnityEngine;
+
+/// <summary>
+/// Placeholder component with no behaviour.
+/// </summary>
+public class PhoneInteractable : MonoBehaviour {
+
+
+
+	// Use this for initialization
+	void Start () {
+		
+	}
+	
+	// Update is called once per frame
+	void Update () {
+		
+	}
+}
