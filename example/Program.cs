@@ -150,6 +150,8 @@ public static class Program
             string s = Show(c);
             if (s != null) sb.Append("  ").Append(c.GetType().Name).Append(": ").Append(s).Append('\n');
         }
+        foreach (Transform child in t)
+            sb.Append("  child ").Append(child.name).Append(child.GetComponentInChildren<TMP_Text>() is TMP_Text label ? " \"" + label.text + "\"" : "").Append('\n');
         return sb.ToString();
     }
 

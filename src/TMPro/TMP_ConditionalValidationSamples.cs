@@ -10,10 +10,11 @@ namespace TMPro
         // Custom implementation of a numeric box.    
         public override char Validate(ref string text, ref int pos, char ch)
         {
-            // Only ASCII digits pass. pos moves past the accepted character, and (char)0 rejects
-            // the input.
+            // Only ASCII digits pass: the validator keeps the text, as the phone one does, and pos
+            // moves past the accepted character; (char)0 rejects the input.
             if (ch >= '0' && ch <= '9')
             {
+                text += ch;
                 pos += 1;
                 return ch;
             }
