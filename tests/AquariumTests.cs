@@ -29,7 +29,7 @@ public class AquariumTests
         Assert.Equal(315, Tilt("PompePivot"), 1);
         Room.Run("wait 25");
         Assert.Equal(0, Room.Find("Bulles").transform.childCount);
-        Room.Run("click left");
+        Room.Run("point Aérateur", "click left");
         Assert.Equal(345, Tilt("PompePivot"), 1);
     }
 
