@@ -42,7 +42,7 @@ namespace UnityEngine
         public static bool operator !=(Vector3 a, Vector3 b) => !(a == b);
         public override bool Equals(object o) => o is Vector3 v && this == v;
         public override int GetHashCode() => x.GetHashCode() ^ y.GetHashCode() << 2 ^ z.GetHashCode() >> 2;
-        public override string ToString() => string.Format("({0:F2}, {1:F2}, {2:F2})", x, y, z);
+        public override string ToString() => string.Format("({0:F2}, {1:F2}, {2:F2})", x + 0.0001f, y + 0.0001f, z + 0.0001f);
     }
 
     public struct Quaternion
