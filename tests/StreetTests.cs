@@ -28,8 +28,10 @@ public class StreetTests
     public void WalkersSpawnUpToTheCapSwingAndSpaceKillsThemAll()
     {
         Room.Load();
+        Spawner.spawnTime = new Vector2(.1f, .2f);
+        foreach (var p in Spawner.prefab) { p.GetComponent<Marcheur>().JsuiTuPatient = 1; p.GetComponent<Marcheur>().relouness = 0; }
         Room.Run("wait 40");
-        Assert.InRange(Spawner.marcheurs.Count, 1, 5);
+        Assert.Equal(5, Spawner.marcheurs.Count);
         var limb = Spawner.marcheurs[0].transform.GetChild(0).GetChild(0);
         float angle = limb.localRotation.eulerAngles.z;
         Room.Run("wait 0.5");
@@ -85,6 +87,19 @@ public class StreetTests
         Assert.True(Room.Get<UnityEngine.UI.Image>("Cooldown").fillAmount < 1);
         Room.Run("wait 7");
         Assert.True(walker == null);
+    }
+
+    [Fact]
+    public void KillingOneHeadingToTheWindowIsLegit()
+    {
+        var walker = OneWalker();
+        walker.relouness = 1;
+        walker.laOuJmenViens = walker.transform.position;
+        Room.Run("wait 0.1");
+        Object.FindObjectOfType<PhoneNeighbor>().SendItemToFenetre(new Item { Name = "Gun" });
+        Room.Run("point Punk", "click left");
+        Assert.Equal("Bang", Gun.GetComponent<AudioSource>().lastOneShot.name);
+        Assert.Equal(0, CestLaPolice.TheOne.CopsLevel);
     }
 
     [Fact]
