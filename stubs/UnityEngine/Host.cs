@@ -19,8 +19,6 @@ namespace UnityEngine
 
         /// <summary>Where Debug.Log lines go; the host prints them.</summary>
         public static Action<string> Output = Console.WriteLine;
-        /// <summary>While true, objects made with new GameObject are prefab assets that never run.</summary>
-        public static bool MakingAsset;
         internal static bool Loading;
         public static int FrameCount { get; private set; }
         /// <summary>Every live scene object, roots and children.</summary>

@@ -28,7 +28,6 @@ namespace UnityEngine
 
         public void InvokeRepeating(string methodName, float time, float repeatRate)
             => invokes.Add(new Host.Invocation { method = methodName, at = Time.time + time, every = repeatRate });
-        public void Invoke(string methodName, float time) => InvokeRepeating(methodName, time, 0);
         public void CancelInvoke() => invokes.Clear();
     }
 

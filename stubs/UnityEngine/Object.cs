@@ -53,7 +53,7 @@ namespace UnityEngine
         public int layer;
 
         public GameObject() : this("New Game Object") { }
-        public GameObject(string name) : this(name, Host.MakingAsset) { }
+        public GameObject(string name) : this(name, false) { }
         internal GameObject(string name, bool asset)
         {
             this.name = name;
@@ -141,7 +141,6 @@ namespace UnityEngine
     public class Behaviour : Component
     {
         public bool enabled = true;
-        public bool isActiveAndEnabled => enabled && gameObject.activeInHierarchy;
     }
 
     /// <summary>Fills and copies fields as the engine's serializer does.</summary>
