@@ -90,14 +90,14 @@ namespace DG.Tweening
             => To(tr, duration, () => tr.position, endValue, v => tr.position = v);
 
         public static Tween DOMoveY(this Transform tr, float endValue, float duration)
-            => To(tr, duration, () => tr.position, Vector3.zero, null).With(tr, endValue);
-
-        static Tween With(this Tween t, Transform tr, float y)
         {
             float start = 0;
-            t.begin = () => start = tr.position.y;
-            t.apply = k => { var p = tr.position; p.y = start + (y - start) * k; tr.position = p; };
-            return t;
+            return DOTween.Add(new Tween
+            {
+                duration = duration, target = tr,
+                begin = () => start = tr.position.y,
+                apply = k => { var p = tr.position; p.y = start + (endValue - start) * k; tr.position = p; },
+            });
         }
 
         public static Tween DOScale(this Transform tr, Vector3 endValue, float duration)
