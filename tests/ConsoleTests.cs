@@ -66,7 +66,7 @@ public class ConsoleTests
     }
 
     [Fact]
-    public void PointingAtTheMonitorMovesTheCursorAndClicksReachTheGame()
+    public void PointingAtTheMonitorMovesTheGameCursor()
     {
         Play("Cursor");
         Assert.Equal(new Vector3(0, 1000, 0), HV.MousePos);
@@ -112,9 +112,8 @@ public class ConsoleTests
         Assert.False(tarot.isShuffling);
         var card = tarot.CardsShuffling.First(c => (c.face == tarot.winningFace) == pickWinner);
         Vector3 before = card.transform.localScale;
-        Room.Run("point " + card.name);
-        Room.Find(card.name);
-        card.OnGameClick();
+        Vector3 at = Program.ScreenPointOf(card.gameObject);
+        Room.Run(string.Format(System.Globalization.CultureInfo.InvariantCulture, "mouse {0} {1}", at.x, at.y), "click left");
         Room.Run("wait 1");
         Assert.Equal(card.face, card.rend.sprite);
         Room.Run("wait 2");
