@@ -102,6 +102,8 @@ public class StreetTests
         Assert.Equal(0, CestLaPolice.TheOne.CopsLevel);
     }
 
+    static GameObject Nope(Marcheur m) => m.gameObject.GetComponentsInChildren<Transform>(true).First(t => t.name == "Nope(Clone)").gameObject;
+
     [Fact]
     public void AThreatMakesAWalkerFleeOrABraveOneSayNope()
     {
@@ -111,13 +113,13 @@ public class StreetTests
         Room.Run("click right");
         Assert.True(viewer.Interest > interest + 4);
         Assert.NotEqual(Vector3.zero, walker.laOuJmenViens - new Vector3(0, 0, -20));
-        Assert.False(walker.transform.Find("Nope(Clone)").gameObject.activeSelf);
+        Assert.False(Nope(walker).activeSelf);
 
         walker = OneWalker(1);
         Room.Run("click right");
-        Assert.True(walker.transform.Find("Nope(Clone)").gameObject.activeSelf);
+        Assert.True(Nope(walker).activeSelf);
         Room.Run("wait 2.1");
-        Assert.False(walker.transform.Find("Nope(Clone)").gameObject.activeSelf);
+        Assert.False(Nope(walker).activeSelf);
     }
 
     [Fact]

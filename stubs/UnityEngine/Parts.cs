@@ -23,7 +23,6 @@ namespace UnityEngine
     {
         public Shader shader;
         public Texture mainTexture;
-        public Color color = Color.white;
         public Material(Shader shader) { this.shader = shader; name = shader?.name; }
     }
 
@@ -96,10 +95,7 @@ namespace UnityEngine
         public Mesh mesh { get => sharedMesh; set => sharedMesh = value; }
     }
 
-    public class Light : Behaviour
-    {
-        public Color color = Color.white;
-    }
+    public class Light : Behaviour { }
 
     public class Animator : Behaviour
     {

@@ -76,11 +76,5 @@ namespace UnityEngine
                 _localScale = new Vector3(scale.x / ps.x, scale.y / ps.y, ps.z == 0 ? scale.z : scale.z / ps.z);
             }
         }
-
-        public Transform Find(string n)
-        {
-            foreach (var c in children) if (c.name == n) return c;
-            return null;
-        }
     }
 }
