@@ -58,17 +58,22 @@ public class StreamTests
         Assert.Contains(keen, Online);
     }
 
-    [Fact]
-    public void StrongTastesDonateWithAMessageAndMoneyGrows()
+    /// <summary>The room with these viewers online, every donation roll passing, and one Disco action.</summary>
+    static void Disco(params Viewer[] viewers)
     {
         Room.Load();
         Stream.ChanceDonBase = 1;
-        var fan = Fan(1);
-        var hater = Fan(-1);
-        Online.Add(fan);
-        Online.Add(hater);
+        foreach (var v in viewers) Online.Add(v);
         Room.Run("wait 0.02");
         Stream.Receive(new Action("Disco"));
+    }
+
+    [Fact]
+    public void StrongTastesDonateWithAMessageAndMoneyGrows()
+    {
+        var fan = Fan(1);
+        var hater = Fan(-1);
+        Disco(fan, hater);
         Assert.Equal(1, fan.Don);
         Assert.Equal(1, hater.Don);
         Assert.Equal(10 + 10 + 1, Stream.Money);
@@ -87,14 +92,9 @@ public class StreamTests
     [Fact]
     public void DonationRulesHoldAtTheirEdges()
     {
-        Room.Load();
-        Stream.ChanceDonBase = 1;
         var mild = Fan(.69f);
         var broke = Fan(1, 0);
-        Online.Add(mild);
-        Online.Add(broke);
-        Room.Run("wait 0.02");
-        Stream.Receive(new Action("Disco"));
+        Disco(mild, broke);
         Assert.Equal(0, mild.Don);
         Assert.Equal(1, broke.Don);
         Assert.Equal(10, Stream.Money);

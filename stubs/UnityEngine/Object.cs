@@ -79,7 +79,7 @@ namespace UnityEngine
         public Component AddComponent(Type type)
         {
             foreach (RequireComponent r in type.GetCustomAttributes(typeof(RequireComponent), true))
-                if (GetComponent(r.m_Type) == null) AddComponent(r.m_Type == typeof(Renderer) ? typeof(MeshRenderer) : r.m_Type);
+                if (GetComponent(r.m_Type) == null) AddComponent(r.m_Type);
             var c = (Component)Activator.CreateInstance(type);
             c.gameObject = this;
             Serializer.FillEmpty(c);
