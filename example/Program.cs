@@ -22,9 +22,7 @@ public static class Program
         CultureInfo.CurrentCulture = CultureInfo.InvariantCulture;
         Host.Output = s => Console.WriteLine("[{0:F2}] {1}", Time.time, s);
         Scenes.Register();
-        int scene = args.Length > 0 ? int.Parse(args[0]) : 0;
-        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
-        Host.Frame(FrameTime);
+        Start(args.Length > 0 ? int.Parse(args[0]) : 0);
         string line;
         while ((line = Console.ReadLine()) != null)
         {
@@ -34,6 +32,14 @@ public static class Program
             try { Console.Write(Run(line)); }
             catch (Exception e) { Console.WriteLine("error: " + e.Message); }
         }
+    }
+
+    /// <summary>Opens a scene with the mouse resting at the screen's centre, as a player's does.</summary>
+    public static void Start(int scene)
+    {
+        Input.SetMousePosition(new Vector3(Screen.width / 2f, Screen.height / 2f));
+        UnityEngine.SceneManagement.SceneManager.LoadScene(scene);
+        Host.Frame(FrameTime);
     }
 
     /// <summary>Runs one command and returns what it prints.</summary>

@@ -291,7 +291,6 @@ public class HyperVisionCore : MonoBehaviour
         }
         
         ChangeState(ConsoleStates.Booting);
-        // A coroutine from an earlier boot is not stopped, so quick repeated boots can overlap.
         StartCoroutine(BootSequence());
     }
 
@@ -332,6 +331,7 @@ public class HyperVisionCore : MonoBehaviour
             return;
         }
         
+        StopAllCoroutines();
         ChangeState(ConsoleStates.Off);
     }
 

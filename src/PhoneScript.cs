@@ -127,6 +127,7 @@ public class PhoneScript : MonoBehaviour {
         status = LineStatus.Closed;
         // Delayed so the hang-up sound is not cut by whatever is stopped or started in the same
         // frame.
+        StopAllCoroutines();
         StartCoroutine(DelayClip(0.5f, 15));
         ResetSequence();
         countdown = 0;

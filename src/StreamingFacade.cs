@@ -72,7 +72,7 @@ public class StreamingFacade : StreamingSetup {
     }
 
     bool TrySendNegativeMoney(string tag, Viewer viewer) {
-        if (Money == 0) return false;
+        if (viewer.Money == 0) return false;
 
         // Log of 0 gives negative infinity, which makes the chance fall below any Random.value, so
         // no donation is sent.
@@ -89,7 +89,7 @@ public class StreamingFacade : StreamingSetup {
     }
 
     bool TrySendPositiveMoney(string tag, Viewer viewer) {
-        if (Money == 0) return false;
+        if (viewer.Money == 0) return false;
 
         float richessePoints = Mathf.Log(viewer.Nationality.Money)/100;
         float streamPoints = Mathf.Log(viewer.StreamLike) / 100;

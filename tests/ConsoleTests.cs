@@ -34,6 +34,18 @@ public class ConsoleTests
     }
 
     [Fact]
+    public void OffDuringABootStaysOffAndAQuickSecondPowerLaunchesOnce()
+    {
+        Room.Load();
+        HV.LoadGame(Object.FindObjectsOfType<HVGame>().First(g => g.GameName == "Tarot"));
+        Room.Run("point PowerButton", "click left", "wait 0.3", "point OffButton", "click left", "wait 3");
+        Assert.Equal(HyperVisionCore.ConsoleStates.Off, HV.currentState);
+        Assert.False(Room.Logged("Launching"));
+        Room.Run("point PowerButton", "click left", "click left", "wait 3");
+        Assert.Equal(1, Room.Log.Count(l => l.StartsWith("Launching")));
+    }
+
+    [Fact]
     public void ShelfEntriesLoadTheSlotAndTheSlotEjects()
     {
         Room.Load();

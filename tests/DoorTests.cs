@@ -122,6 +122,13 @@ public class DoorTests
         Room.Run("point Combine", "click left");
         Assert.Equal(LineStatus.Closed, Phone.status);
         Assert.Empty(Phone.currentNumberCombination);
+        Room.Run("point Combine", "click left");
+        Dial("4389697454");
+        Room.Run("wait 0.3", "point Combine", "click left", "wait 8");
+        Assert.Equal(LineStatus.Closed, Phone.status);
+        Assert.False(Room.Logged("Game shop"));
+        Room.Run("point Combine", "click left");
+        Assert.Equal(LineStatus.Intro, Phone.status);
     }
 
     [Fact]

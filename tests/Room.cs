@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
-using UnityEngine.SceneManagement;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -22,8 +21,7 @@ public static class Room
         Host.Reset(typeof(HyperVisionCore).Assembly);
         Random.InitState(seed);
         Log.Clear();
-        SceneManager.LoadScene(scene);
-        Host.Frame(Program.FrameTime);
+        Program.Start(scene);
         Host.Frame(Program.FrameTime);
     }
 

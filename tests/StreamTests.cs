@@ -94,13 +94,16 @@ public class StreamTests
     {
         var mild = Fan(.69f);
         var broke = Fan(1, 0);
-        Disco(mild, broke);
+        var fan = Fan(1);
+        Disco(mild, broke, fan);
         Assert.Equal(0, mild.Don);
-        Assert.Equal(1, broke.Don);
-        Assert.Equal(10, Stream.Money);
+        Assert.Equal(0, broke.Don);
+        Assert.Equal(10 + 10, Stream.Money);
         Stream.Money = 0;
         Stream.Receive(new Action("Disco"));
-        Assert.Equal(1, broke.Don);
+        Assert.Equal(2, fan.Don);
+        Assert.Equal(0, broke.Don);
+        Assert.Equal(15, Stream.Money);
     }
 
     [Fact]
