@@ -17,7 +17,7 @@ public class CestLaPolice : MonoBehaviour
     /// <summary>
     /// Keeps the first instance that wakes; later copies leave TheOne pointing at it.
     /// </summary>
-    void Awake() => TheOne = TheOne ?? this;
+    void Awake() { if (TheOne == null) TheOne = this; }
     void Start()
     {
         stars = starRoot.GetComponentsInChildren<Image>();

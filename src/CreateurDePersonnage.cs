@@ -11,7 +11,7 @@ public class CreateurDePersonnage : MonoBehaviour
 
     float timer;
 
-    void Awake() => TheOne = TheOne ?? this;
+    void Awake() { if (TheOne == null) TheOne = this; }
 
     void Start()
     {

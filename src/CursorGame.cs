@@ -11,9 +11,10 @@ public class CursorGame : HVGame
         base.StartGame();
 
         Vector2 cursorPos = new Vector2(0, 0);
-        // CreatePrimitive leaves a quad in the scene as well, and CreateObject then adds a copy to
-        // the pool.
-        cursor = HV.CreateObject(GameObject.CreatePrimitive(PrimitiveType.Quad), cursorPos);
+        // CreateObject adds a copy of the quad to the pool, so the quad made here goes.
+        GameObject quad = GameObject.CreatePrimitive(PrimitiveType.Quad);
+        cursor = HV.CreateObject(quad, cursorPos);
+        Destroy(quad);
     }
 
     public override void GameUpdate()

@@ -22,8 +22,8 @@ public class DonMessageGenerator : MonoBehaviour {
         }
     }
     /// <summary>
-    /// A line with no tags is valid for every tag. Split never returns an empty array, so every
-    /// line, blank ones included, is added somewhere.
+    /// A line with no tags is valid for every tag. Lines with a blank format, empty lines included,
+    /// are skipped.
     /// </summary>
     Dictionary<string, List<string>> GenenateFormats() {
         Dictionary<string, List<string>> tempFormats = new Dictionary<string, List<string>>();
@@ -31,7 +31,7 @@ public class DonMessageGenerator : MonoBehaviour {
         string[] messages = MessagesFile.text.Split('\n');
         foreach(string c in messages) {
             string[] headers = c.Split(';');
-            if(headers.Length == 0) {
+            if(string.IsNullOrWhiteSpace(headers[0])) {
                 continue;
             }
             string s = headers[0];

@@ -12,7 +12,7 @@ public class FileDattente : MonoBehaviour
 
     PorteSystems systems;
 
-    void Awake() => TheOne = TheOne ?? this;
+    void Awake() { if (TheOne == null) TheOne = this; }
 
     void Start()
     {

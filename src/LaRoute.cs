@@ -7,7 +7,7 @@ public class LaRoute : MonoBehaviour
     public float LaTailleDeFenetre;
     float ratioFenetreRoute;
 
-    void Awake() => TheOne = TheOne ?? this;
+    void Awake() { if (TheOne == null) TheOne = this; }
 
     void Start()
     {

@@ -33,8 +33,8 @@ public class Marcheur : MonoBehaviour
     AudioSource source;
 
     /// <summary>
-    /// nopeobj must exist before reset or threats; source may be missing, hence the null check in
-    /// reset.
+    /// nopeobj must exist before reset or threats; source may be missing, hence the null checks
+    /// wherever it plays or stops.
     /// </summary>
     void Start()
     {
@@ -74,7 +74,8 @@ public class Marcheur : MonoBehaviour
                     if(Random.value < relouness)
                     {
                         laOuJmenViens = LaRoute.TheOne.DonneMoiLaPositionDevantLaFenetre(transform.position);
-                        source.Play();
+                        if(source != null)
+                            source.Play();
                         commentCaVa = EtatDuMarcheur.JarriveMonChum;
                     }
                     else if(Random.value >= JsuiTuPatient)
@@ -132,7 +133,8 @@ public class Marcheur : MonoBehaviour
                 // toward the cap once queued.
                 if(JmenViens(gottaGoRlyFast))
                 {
-                    source.Stop();
+                    if(source != null)
+                        source.Stop();
                     ShooterSetup.TheOne.UnDudeArriveOstie(gameObject);
                     CreateurDePersonnage.TheOne.marcheurs.Remove(this);
                     commentCaVa = EtatDuMarcheur.JfaiLaQueue;
@@ -165,7 +167,8 @@ public class Marcheur : MonoBehaviour
         CestLaPolice.TheOne.AddCopsLevel(commentCaVa == EtatDuMarcheur.JarriveMonChum ? starsForLegitKill : starsForIllegalKill);
         ShooterSetup.TheOne.UnDudeCefaitActioner("kill ", gameObject);
         commentCaVa = EtatDuMarcheur.JaiMal;
-        source.Stop();
+        if(source != null)
+            source.Stop();
 
     }
     public void OnMeMenaceCalice()
@@ -177,7 +180,8 @@ public class Marcheur : MonoBehaviour
             laOuJmenViens = LaRoute.TheOne.DonneMoiUnPointRandomSurLaRoute();
             ShooterSetup.TheOne.UnDudeCefaitActioner("threaten ", gameObject);
             commentCaVa = EtatDuMarcheur.DekrissEnOstie;
-            source.Stop();
+            if(source != null)
+                source.Stop();
         }
         else
         {

@@ -129,11 +129,11 @@ public class PorteSystems : MonoBehaviour {
     }
 
     /// <summary>
-    /// Starts a conversation only if the door is open and no one is talking; laFile must hold at
-    /// least one visitor or laFile[0] throws.
+    /// Starts a conversation only if the door is open, no one is talking and someone waits in
+    /// laFile.
     /// </summary>
     public void PersonArrived() {
-        if (porte.ouvarte && !talkingDoor.talking) {
+        if (porte.ouvarte && !talkingDoor.talking && laFile.Count >= 1) {
             talkingDoor.interlocuteur = laFile[0];
             if(talkingDoor.interlocuteur == PersonneAPorte.DeliveryBoy) {
                 deliveries.Delivery();

@@ -19,7 +19,7 @@ public class ScriptPourTirerLesDudes : MonoBehaviour
     AudioSource source;
     internal int gunLevel;
     float timer;
-    void Awake() => TheOne = TheOne ?? this;
+    void Awake() { if (TheOne == null) TheOne = this; }
     void Start()
     {
         source = GetComponent<AudioSource>();

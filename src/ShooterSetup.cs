@@ -3,7 +3,7 @@ using UnityEngine;
 public class ShooterSetup : FenetreSetup
 {
     public static ShooterSetup TheOne;
-    void Awake() => TheOne = TheOne ?? this;
+    void Awake() { if (TheOne == null) TheOne = this; }
     public override void StateChange(bool newState)
     {
         ScriptPourTirerLesDudes.TheOne.active = newState;

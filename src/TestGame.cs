@@ -13,7 +13,9 @@ public class TestGame : HVGame
         base.StartGame();
 
         Vector2 quadPosition = new Vector2(100, 100);
-        testQuad = HV.CreateObject(GameObject.CreatePrimitive(PrimitiveType.Quad), quadPosition);
+        GameObject quad = GameObject.CreatePrimitive(PrimitiveType.Quad);
+        testQuad = HV.CreateObject(quad, quadPosition);
+        Destroy(quad);
     }
 
     public override void GameUpdate()

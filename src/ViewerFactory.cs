@@ -18,9 +18,9 @@ public class ViewerFactory : MonoBehaviour
         {
             if (_PrenomList == null)
             {
-                // Built once on first use. Split() with no arguments breaks on every whitespace
-                // character, so each first name in the file must be a single word.
-                _PrenomList = Prénom.text.Split();
+                // Built once on first use. The split breaks on every whitespace character and drops
+                // empty entries, so each first name in the file must be a single word.
+                _PrenomList = Prénom.text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             }
 
             return _PrenomList;
@@ -32,7 +32,7 @@ public class ViewerFactory : MonoBehaviour
         {
             if (_NomList == null)
             {
-                _NomList = Nom.text.Split();
+                _NomList = Nom.text.Split((char[])null, StringSplitOptions.RemoveEmptyEntries);
             }
 
             return _NomList;
