@@ -28,7 +28,7 @@ public class DonMessageGenerator : MonoBehaviour {
     Dictionary<string, List<string>> GenenateFormats() {
         Dictionary<string, List<string>> tempFormats = new Dictionary<string, List<string>>();
         alwaysValid = new List<string>();
-        string[] messages = MessagesFile.text.Split('\n');
+        string[] messages = MessagesFile.text.Split('\r', '\n');
         foreach(string c in messages) {
             string[] headers = c.Split(';');
             if(string.IsNullOrWhiteSpace(headers[0])) {
