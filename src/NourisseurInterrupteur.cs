@@ -154,7 +154,7 @@ public class NourisseurInterrupteur : MonoBehaviour
 
             Vector3 scale = this.pilonVide.localScale;
 
-            scale.y = this.scaleMax * ((float)(bouffeMax - bouffe) / (float)bouffeMax);
+            scale.y = this.scaleMax * ((float)(bouffeMax - bouffe) / bouffeMax);
             this.pilonVide.localScale = scale;
 
             this.pilonPlein.gameObject.SetActive(true);
